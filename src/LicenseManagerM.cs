@@ -42,6 +42,18 @@ public partial class LicenseManagerM : IDisposable
 		return Module1.aah(getLM2());
 	}
 
+	/// <summary>
+	/// Made on first use, joined to the licence manager from getLM; Close releases it.
+	/// </summary>
+	public unsafe LicenseManager2* getLM2()
+	{
+		if (NativeManager == null)
+		{
+			NativeManager = Module1.LicenseManager2Create(getLM());
+		}
+		return NativeManager;
+	}
+
 	public unsafe global::licmgr.LicenseManager* getLM()
 	{
 		return Module1.zq(false);

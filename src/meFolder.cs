@@ -6,6 +6,7 @@ using System.Threading;
 using NORTEZA.Progress;
 using VdcCommon;
 using FSUtilsNS;
+using std;
 
 public partial class meFolder : FolderListingBase, IDisposable
 {
@@ -181,6 +182,44 @@ public partial class meFolder : FolderListingBase, IDisposable
 			return new FileStream(localPath, FileMode.Open, access, FileShare.Read, 4096, FileOptions.DeleteOnClose);
 		}
 		return new meTempFileStream(localPath);
+	}
+
+	private unsafe bool FolderExists(string folder)
+	{
+		NativeVector listing = default(NativeVector);
+		bool exists = Module1.MESyncList(sync.GetNativeSync(), folder, "*", false, true, &listing);
+		NativeVector.Destroy(&listing);
+		return exists;
+	}
+
+	/// <summary>
+	/// Lists under rootDir plus path; the names come back relative to rootDir, so that Open takes
+	/// them.
+	/// </summary>
+	private unsafe string[] GetFileOrFolderList(string path, string pattern, SearchOption searchOption, string listOpt, EFilterFolders filter)
+	{
+		EnsureLoggedIn();
+		NativeVector listing = default(NativeVector);
+		try
+		{
+			if (!Module1.MESyncList(sync.GetNativeSync(), Path.Combine(rootDir, path), pattern, searchOption == SearchOption.AllDirectories, filter == EFilterFolders.Folders, &listing))
+			{
+				throw new Exception(sync.LastErrorList);
+			}
+			return Array.ConvertAll(Module1.VectorToArray(&listing), name => Path.Combine(path, name));
+		}
+		finally
+		{
+			NativeVector.Destroy(&listing);
+		}
+	}
+
+	private unsafe void downloadUploadFile(string remotePath, string localPath, bool download)
+	{
+		if (!Module1.MESyncTransfer(sync.GetNativeSync(), remotePath, localPath, download))
+		{
+			throw new Exception(sync.LastErrorList);
+		}
 	}
 
 	public override void Close(bool bSave)

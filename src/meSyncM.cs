@@ -23,6 +23,7 @@ public partial class meSyncM : IRemoteConnection, IDisposable
 	/// </summary>
 	public meSyncM()
 	{
+		connectionUrl = Environment.GetEnvironmentVariable("SYNC_SERVICE_URL") ?? connectionUrl;
 		CreateNewM();
 	}
 
@@ -32,9 +33,64 @@ public partial class meSyncM : IRemoteConnection, IDisposable
 	}
 
 	/// <summary>
+	/// Releases the native object it had and makes one for connectionUrl, which calls back through
+	/// h_meSyncM.
+	/// </summary>
+	private unsafe void CreateNewM()
+	{
+		Close();
+		h_meSyncM = GCHandle.Alloc(this);
+		meSync = (IntPtr)Module1.MESyncCreate(connectionUrl, GCHandle.ToIntPtr(h_meSyncM));
+	}
+
+	public unsafe void Close()
+	{
+		if (meSync != IntPtr.Zero)
+		{
+			Module1.MESyncDestroy(GetNativeSync());
+			meSync = IntPtr.Zero;
+		}
+		if (h_meSyncM.IsAllocated)
+		{
+			h_meSyncM.Free();
+		}
+	}
+
+	/// <summary>
+	/// funcReportLoginStatus is called when the login ends, whether it succeeded or not.
+	/// </summary>
+	public unsafe void asyncLogin(string user, string password, IRemoteConnection.FuncReportLoginStatus funcReportLoginStatus)
+	{
+		m_funcReportLoginStatus = funcReportLoginStatus;
+		Module1.MESyncLogin(GetNativeSync(), user, password);
+	}
+
+	public unsafe bool isLogged()
+	{
+		return Module1.MESyncIsLogged(GetNativeSync());
+	}
+
+	public unsafe string LastErrorList
+	{
+		get
+		{
+			NativeVector errors = default(NativeVector);
+			NativeVector.Assign(&errors, Module1.MESyncErrors(GetNativeSync()));
+			try
+			{
+				return string.Join("\n", Module1.VectorToArray(&errors));
+			}
+			finally
+			{
+				NativeVector.Destroy(&errors);
+			}
+		}
+	}
+
+	/// <summary>
 	/// A missing progress callback means no abort can be requested, so this reports false.
 	/// </summary>
-	private bool IsAborting()
+	internal bool IsAborting()
 	{
 		IProgressCallback iProgressCallback = progress;
 		if (iProgressCallback == null)
