@@ -96,13 +96,17 @@ public partial class meFolder : FolderListingBase, IDisposable
 		WaitHandle.WaitAll(handles);
 		if (!sync.isLogged())
 		{
-			throw new Exception(sync.LastErrorList);
+			string loginErrors = sync.LastErrorList;
+			sync.Dispose();
+			throw new Exception(loginErrors);
 		}
 		// If there is no '/', passwordEnd is -1, so the whole init string becomes the folder.
 		string folder = init.Substring(passwordEnd + 1);
 		if (folder != "" && !FolderExists(folder))
 		{
-			throw new Exception(sync.LastErrorList);
+			string folderErrors = sync.LastErrorList;
+			sync.Dispose();
+			throw new Exception(folderErrors);
 		}
 		// Slashes become backslashes so that Path.Combine in Open and SetAttributes builds
 		// Windows-style remote paths.
