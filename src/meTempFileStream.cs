@@ -10,19 +10,7 @@ public class meTempFileStream : MemoryStream
 
 	public meTempFileStream(string _localFile)
 	{
-		bool flag = false;
-		try
-		{
-			localFile = _localFile;
-			flag = true;
-		}
-		finally
-		{
-			if (!flag)
-			{
-				Dispose(disposing: true);
-			}
-		}
+		localFile = _localFile;
 	}
 
 	/// <summary>
