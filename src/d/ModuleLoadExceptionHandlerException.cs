@@ -50,17 +50,9 @@ namespace d
 		/// </summary>
 		public override string ToString()
 		{
-			string arg = ((InnerException != null) ? InnerException.ToString() : string.Empty);
-			string arg2 = ((NestedException != null) ? NestedException.ToString() : string.Empty);
-			object[] o = new object[4]
-			{
-				GetType(),
-				((object)Message) ?? ((object)string.Empty),
-				((object)arg) ?? ((object)string.Empty),
-				((object)arg2) ?? ((object)string.Empty)
-			};
-			// The format text repeats formatString literally; keep the two identical.
-			return string.Format("\n{0}: {1}\n--- Start of primary exception ---\n{2}\n--- End of primary exception ---\n\n--- Start of nested exception ---\n{3}\n--- End of nested exception ---\n", o);
+			string inner = (InnerException != null) ? InnerException.ToString() : string.Empty;
+			string nested = (NestedException != null) ? NestedException.ToString() : string.Empty;
+			return string.Format(formatString, GetType(), Message ?? string.Empty, inner, nested);
 		}
 
 		[SecurityCritical]
