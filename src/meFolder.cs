@@ -12,7 +12,7 @@ public partial class meFolder : FolderListingBase, IDisposable
 {
 	private meSyncM sync;
 
-	private ManualResetEvent loginOk;
+	private ManualResetEvent loginReported;
 
 	/// <summary>
 	/// tempDir is static, so every meFolder shares one temp folder, and files with the same name
@@ -41,7 +41,7 @@ public partial class meFolder : FolderListingBase, IDisposable
 	/// </summary>
 	private void sync_ReportLoginStatus(bool bSucceeded, string quickStatusInfo)
 	{
-		loginOk.Set();
+		loginReported.Set();
 	}
 
 	public IProgressCallback progress
@@ -87,13 +87,11 @@ public partial class meFolder : FolderListingBase, IDisposable
 			password = init.Substring(userEnd + 1, passwordEnd - userEnd - 1);
 		}
 		sync = new meSyncM();
-		loginOk = new ManualResetEvent(false);
+		loginReported = new ManualResetEvent(false);
 		// The login runs asynchronously, but WaitAll then blocks until the callback fires; if it
 		// never fires, this constructor never returns.
-		sync.asyncLogin(user, password, new IRemoteConnection.FuncReportLoginStatus(sync_ReportLoginStatus));
-		WaitHandle[] handles = new WaitHandle[1];
-		handles[0] = loginOk;
-		WaitHandle.WaitAll(handles);
+		sync.asyncLogin(user, password, sync_ReportLoginStatus);
+		WaitHandle.WaitAll(new WaitHandle[] { loginReported });
 		if (!sync.isLogged())
 		{
 			string loginErrors = sync.LastErrorList;
