@@ -18,7 +18,7 @@ internal static class Module1
 
 	internal static unsafe void* @new(ulong size)
 	{
-		byte* ptr = (byte*)(void*)Marshal.AllocHGlobal((IntPtr)(long)size);
+		byte* ptr = (byte*)Marshal.AllocHGlobal((IntPtr)(long)size);
 		for (ulong i = 0; i < size; i++)
 		{
 			ptr[i] = 0;

@@ -102,7 +102,7 @@ public partial class meSyncM : IRemoteConnection, IDisposable
 
 	public unsafe MESync* GetNativeSync()
 	{
-		return (MESync*)(void*)meSync;
+		return (MESync*)meSync;
 	}
 
 	protected virtual void Dispose(bool disposing)

@@ -94,9 +94,8 @@ namespace d
 		{
 			// The same handler is attached to both events, so in a process where both fire, the
 			// handlers can run twice.
-			EventHandler value = SingletonDomainUnload;
-			AppDomain.CurrentDomain.DomainUnload += value;
-			AppDomain.CurrentDomain.ProcessExit += value;
+			AppDomain.CurrentDomain.DomainUnload += SingletonDomainUnload;
+			AppDomain.CurrentDomain.ProcessExit += SingletonDomainUnload;
 		}
 	}
 }
