@@ -56,21 +56,9 @@ namespace d
 			{
 				RuntimeHelpers.PrepareConstrainedRegions();
 				Monitor.Enter(@lock, ref lockTaken);
-				IEnumerator enumerator = GetEnumerator();
-				try
+				foreach (EventHandler handler in this)
 				{
-					while (enumerator.MoveNext())
-					{
-						((EventHandler)enumerator.Current)(source, arguments);
-					}
-				}
-				finally
-				{
-					IDisposable disposable = enumerator as IDisposable;
-					if (disposable != null)
-					{
-						disposable.Dispose();
-					}
+					handler(source, arguments);
 				}
 			}
 			finally
